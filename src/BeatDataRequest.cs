@@ -1,0 +1,7 @@
+using LitJson;
+
+
+public class BeatDataRequest : CommBean
+{
+	public  int command=200;
+}

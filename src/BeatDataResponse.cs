@@ -1,0 +1,6 @@
+using LitJson;
+
+public class BeatDataResponse : CommBean
+{
+	public  int command=200;
+}

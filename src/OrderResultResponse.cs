@@ -1,0 +1,5 @@
+public class OrderResultResponse : CommBean
+{
+	public  int command=101;
+	
+}
