@@ -248,5 +248,8 @@ public class Tooltip : MonoBehaviour {
 	}
 	
 	public void RemoveEasyTip(EasyTip etip){
+		// The tooltip is hidden again unless a full tip is up.
+		if(!widgets.activeSelf)
+			gameObject.SetActive(false);
 	}
 }

@@ -1,0 +1,6 @@
+public enum BgMusicType
+{
+	start,
+	main,
+	slots
+}

@@ -1,0 +1,7 @@
+public class GemManager
+{
+	/// <summary>
+	/// True while gift gems are being handed out on the board.
+	/// </summary>
+	public static bool isGiftGemGiving;
+}

@@ -1,0 +1,6 @@
+public enum HeroType
+{
+	Tomato = 0,
+	Onion = 1,
+	Zhangyu = 2
+}

@@ -1,0 +1,5 @@
+public class MonsterData
+{
+	public string name;
+	public string des;
+}

@@ -1,0 +1,5 @@
+public enum SlotState
+{
+	Free,
+	Moving
+}

@@ -1,0 +1,8 @@
+public enum StartActivityType
+{
+	Libao_1RMB,
+	Libai_CW,
+	DailySign,
+	CashReward,
+	GiftExchange
+}

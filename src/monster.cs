@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class monster : MonoBehaviour
+{
+	public MonsterType type;
+	public MonsterData data;
+}

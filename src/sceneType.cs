@@ -1,0 +1,8 @@
+/// <summary>
+/// The names are scene names.
+/// </summary>
+public enum sceneType
+{
+	main,
+	slots
+}
