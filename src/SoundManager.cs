@@ -11,8 +11,8 @@ public class SoundManager : MonoBehaviour
 
 	public bool musicVolumeOn = true;
 	public bool fxVolumeOn = true;
-	public string musicPlaying;
-	public string lastSound;
+	public string musicPlaying = "";
+	public string lastSound = "";
 
 	void Awake()
 	{
@@ -39,7 +39,7 @@ public class SoundManager : MonoBehaviour
 	public void StopMusicSound(BgMusicType type)
 	{
 		if (musicPlaying == type.ToString())
-			musicPlaying = null;
+			musicPlaying = "";
 	}
 
 	public void PlaySoundOverlap(SoundType type, bool loop = false)

@@ -506,6 +506,7 @@ public class UIManager : MonoBehaviour
                 // Stops at 99, so a row past 99 is read but its reward is not added.
                 if (newLvl > 99)
                 {
+                    newLvl = 99;
                     break;
                 }
 

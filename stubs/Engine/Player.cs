@@ -25,6 +25,7 @@ namespace UnityEngine
         static List<Object> toDestroy = new List<Object>();
         static List<Routine> routines = new List<Routine>();
         static List<Invocation> invokes = new List<Invocation>();
+        static List<(string, string, string)> messages = new List<(string, string, string)>();
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         class Routine { public MonoBehaviour owner; public Coroutine handle; public Stack<IEnumerator> stack = new Stack<IEnumerator>(); public object wait; public float until; }
@@ -52,6 +53,7 @@ namespace UnityEngine
             toDestroy.Clear();
             routines.Clear();
             invokes.Clear();
+            messages.Clear();
             requestedScene = null;
             building = false;
             Time.timeScale = 1f;
@@ -85,6 +87,14 @@ namespace UnityEngine
             Time.time += dt;
             Time.realtimeSinceStartup += frameTime;
             Time.frameCount++;
+
+            List<(string, string, string)> arrived = new List<(string, string, string)>(messages);
+            messages.Clear();
+            foreach ((string objectName, string method, string message) in arrived)
+            {
+                GameObject target = objects.Find(g => g.name == objectName && g.live);
+                if (target != null) Send(target, method, message);
+            }
 
             foreach (Behaviour b in Behaviours())
             {
@@ -121,6 +131,12 @@ namespace UnityEngine
         {
             foreach (Component c in go.components.ToArray())
                 if (c is MonoBehaviour m && m.isActiveAndEnabled) Call(m, message, args);
+        }
+
+        /// <summary>What the phone's native side does with UnitySendMessage: the message reaches the named object's scripts in the next frame.</summary>
+        public static void UnitySendMessage(string objectName, string method, string message)
+        {
+            messages.Add((objectName, method, message));
         }
 
         /// <summary>Sends a message to every active script in the scene (OnApplicationPause, ...).</summary>

@@ -29,25 +29,28 @@ public class PlatformInterface
 	public void pay(int iapType, string orderId, int x)
 	{
 		Debug.Log("platform: pay " + (IAPManager.IapType)iapType + " order " + orderId + (answerPaidForTest ? " paid" : " unpaid"));
-		Answer().BuyIapResult((answerPaidForTest ? "1|" : "0|") + iapType + "|" + orderId + "|" + (int)IAPManager.PayType.PAYCODE_UNKNOWN + "|0");
+		Answer("BuyIapResult", (answerPaidForTest ? "1|" : "0|") + iapType + "|" + orderId + "|" + (int)IAPManager.PayType.PAYCODE_UNKNOWN + "|0");
 	}
 
 	public void CheckOrder()
 	{
 		foreach (int iapType in openPaidOrdersForTest.ToArray())
-			Answer().BuyIapResult("1|" + iapType + "|0|" + (int)IAPManager.PayType.PAYCODE_UNKNOWN + "|1");
+			Answer("BuyIapResult", "1|" + iapType + "|0|" + (int)IAPManager.PayType.PAYCODE_UNKNOWN + "|1");
 		openPaidOrdersForTest.Clear();
 	}
 
 	public void restorePurchase()
 	{
-		Answer().RestorePurchaseResult("0|0");
+		Answer("RestorePurchaseResult", "0|0");
 	}
 
-	static unityPlatformMessageHandle Answer()
+	/// <summary>
+	/// A phone answers in a later frame, through UnitySendMessage to the receiver.
+	/// </summary>
+	static void Answer(string method, string msg)
 	{
 		unityPlatformMessageHandle.InitSelf();
-		return unityPlatformMessageHandle.Instance;
+		Player.UnitySendMessage("unityPlatformMessageHandle", method, msg);
 	}
 
 	public void ILike() { Debug.Log("platform: would open the store page to like the game"); }
