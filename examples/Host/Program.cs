@@ -22,6 +22,7 @@ public static class Program
   show <path>                               print an object's state
   tree [path]                               list objects
   data [field ...]                          print the saved data
+  table <name>                              load a config table (tbl_sign, tbl_lvup, ...) and print its rows
   help, exit";
 
 	public static void Main(string[] args)
@@ -79,6 +80,7 @@ public static class Program
 			case "show": Show(Find(w[1])); break;
 			case "tree": Tree(w.Length > 1 ? new[] { Find(w[1]).transform } : Player.roots.Select(g => g.transform), ""); break;
 			case "data": Data(w.Skip(1).ToArray()); break;
+			case "table": Table(w[1]); break;
 			default: throw new ArgumentException("unknown command " + w[0] + " (type help)");
 		}
 	}
@@ -197,6 +199,15 @@ public static class Program
 				string.Join(",", t.gameObject.GetComponentsInChildren<Component>().Where(x => x.gameObject == t.gameObject && !(x is Transform)).Select(x => x.GetType().Name)) + "]");
 			Tree(t.Cast<Transform>(), indent + "  ");
 		}
+	}
+
+	static void Table(string name)
+	{
+		Type type = typeof(DataManager).Assembly.GetType("Table" + name) ?? throw new ArgumentException("no table " + name);
+		object table = type.GetMethod("Instance").Invoke(null, null);
+		type.GetMethod("Load").Invoke(table, new object[] { Application.streamingAssetsPath + "/Config/Android/EN/" + name + ".dat", true });
+		foreach (object row in (System.Collections.IEnumerable)type.GetMethod("ListData").Invoke(table, null))
+			Console.WriteLine(string.Join("\t", row.GetType().GetFields().Select(f => f.GetValue(row))));
 	}
 
 	static void Data(string[] fields)
