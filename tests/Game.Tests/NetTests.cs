@@ -1,38 +1,22 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-public class NetTests : IDisposable
+public class NetTests : TestGame
 {
-	GameServer server;
 	StringWriter log = new StringWriter();
 	TextWriter console = Console.Out;
 
 	public NetTests()
 	{
-		Player.Reset();
-		Player.rethrow = true;
-		Application.persistentDataPath = Directory.CreateTempSubdirectory("net").FullName;
-		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		WWWConnect.url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
-		free.Stop();
 		Console.SetOut(log);
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
 		Console.SetOut(console);
-		Player.Reset();
-		server?.Stop();
-	}
-
-	void Serve(params NetSevSwitchType[] on)
-	{
-		server = GameServer.Start(new Uri(WWWConnect.url).Port, on);
+		base.Dispose();
 	}
 
 	static void Press(string button)

@@ -64,7 +64,7 @@ public class TestGame : IDisposable
 
 	public static void Run(float seconds) { Player.Run(seconds); }
 
-	public void Dispose()
+	public virtual void Dispose()
 	{
 		Player.Reset();
 		Player.rethrow = false;
