@@ -96,4 +96,19 @@ public class gameManager : MonoBehaviour
 		}
 		Destroy(coin);
 	}
+
+	/// <summary>
+	/// Saved as the start scene saves: on a pause too, because a phone can end a paused game
+	/// without OnApplicationQuit.
+	/// </summary>
+	void OnApplicationPause(bool isPause)
+	{
+		if (isPause)
+			_dataManager.SaveAllData();
+	}
+
+	void OnApplicationQuit()
+	{
+		_dataManager.SaveAllData();
+	}
 }

@@ -239,7 +239,7 @@ public static class Scenes
 		Tooltip();
 
 		Off(ui.sign.gameObject, ui.sign.singleSign, ui.startActivity.gameObject, ui.libao_1RMB, ui.libao_CW, ui.showDailyTip,
-			ui.showCash, ui.slideGuide.gameObject, ui.quitScreen, ui.closeSettingScreen);
+			ui.showCash, ui.slideGuide.gameObject, ui.quitScreen, ui.closeSettingScreen, ui.sign.singleSign.GetComponent<SingleSign>().signed);
 	}
 
 	static void Slots()
@@ -297,10 +297,12 @@ public static class Scenes
 
 		NewMonster newMonster = Add<NewMonster>("NewMonster");
 		Vote vote = Add<Vote>("Vote");
+		// The chosen hero's monsters: gameManager has not read the hero yet while the scene is built.
+		bool tomato = SaveDataManager.Instance == null || SaveDataManager.Instance._dataManager.curChooseHero == HeroType.Tomato;
 		for (int i = 0; i < 3; i++)
 		{
 			monster m = Go("monster" + (i + 1)).AddComponent<monster>();
-			m.type = (MonsterType)(game._hero == 0 ? 1001 + i : 1101 + i);
+			m.type = (MonsterType)(tomato ? 1001 + i : 1101 + i);
 			m.data = new MonsterData { name = "monster " + m.type, des = "what " + m.type + " does" };
 		}
 
