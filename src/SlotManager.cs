@@ -5,7 +5,8 @@ using UnityEngine;
 /// <summary>
 /// Runs the slot stage's spins: UIManager raises the spin events, the result row comes from
 /// tbl_CheatBook for this play count or else from tbl_3rdsolt by weight, and the win, experience
-/// and level-up reward go back through UIManager.
+/// and level-up reward go back through UIManager. Paid bets fill the jackpot pool, which a row of
+/// type 2 brings one point nearer.
 /// </summary>
 public class SlotManager : MonoBehaviour
 {
@@ -20,10 +21,12 @@ public class SlotManager : MonoBehaviour
 
 	public SlotBet slotBet;
 	public float spinTime = 2f;
+	public const int JackpotTarget = 30;
 
 	bool paused;
 	bool bAuto;
 	int autoCount;
+	bool stopReels;
 
 	void Awake()
 	{
@@ -49,6 +52,36 @@ public class SlotManager : MonoBehaviour
 	{
 		UIManager.Instance.SpinClickedEvent += OnSpinClicked;
 		UIManager.Instance.AutoSpinClickedEvent += OnAutoSpinClicked;
+		UIEventListener.Get(UIManager.Instance.stopBtn).onClick += OnStopClicked;
+		UIEventListener.Get(UIManager.Instance.stopBtn_auto).onClick += OnStopAutoClicked;
+	}
+
+	void OnApplicationPause(bool isPause)
+	{
+		if (isPause)
+			_dataManager.SaveAllData();
+	}
+
+	void OnApplicationQuit()
+	{
+		_dataManager.SaveAllData();
+	}
+
+	/// <summary>
+	/// The reels stop now: the spin under way ends and pays what it drew.
+	/// </summary>
+	void OnStopClicked(GameObject go)
+	{
+		stopReels = true;
+	}
+
+	/// <summary>
+	/// Auto play ends: the spin under way still ends and pays, and no further spin follows.
+	/// </summary>
+	void OnStopAutoClicked(GameObject go)
+	{
+		autoCount = 0;
+		bAuto = false;
 	}
 
 	public void Pause()
@@ -99,6 +132,7 @@ public class SlotManager : MonoBehaviour
 		{
 			_dataManager.UpdateCoinNum(-bet);
 			UIManager.Instance.UpdateCoinsNumShow(false);
+			UIManager.Instance.UpdateJackpot(bet);
 		}
 		bAuto = auto;
 		currentState = SlotState.Moving;
@@ -133,9 +167,13 @@ public class SlotManager : MonoBehaviour
 
 	IEnumerator SpinEnd(TableItemtbl_3rdsolt result, int bet)
 	{
-		yield return new WaitForSeconds(spinTime);
+		stopReels = false;
+		for (float t = 0; t < spinTime && !stopReels; t += Time.deltaTime)
+			yield return null;
 		currentState = SlotState.Free;
 		UIManager.Instance.UpdateRewardCoins((int)(bet * result.m_result));
+		if (result.m_type == 2)
+			AddJackpotPoint();
 		int levelReward = UIManager.Instance.UpdateExp(bet);
 		if (levelReward > 0)
 		{
@@ -153,5 +191,20 @@ public class SlotManager : MonoBehaviour
 		UIManager.Instance.UpdateAutoPlayTimes(autoCount);
 		if (!Spin(true))
 			UIManager.Instance.SetSpinButtonState(SlotState.Free, false);
+	}
+
+	/// <summary>
+	/// The JackpotTarget-th point wins the pool, which starts again at 100.
+	/// </summary>
+	void AddJackpotPoint()
+	{
+		_dataManager.jackpotPoint_3rd++;
+		UIManager.Instance.StartCoroutine(UIManager.Instance.PlayJackpotCharctorAnim(0f));
+		if (_dataManager.jackpotPoint_3rd < JackpotTarget)
+			return;
+		UIManager.Instance.UpdateRewardCoins(_dataManager.poolCoins[_hero]);
+		_dataManager.poolCoins[_hero] = 100;
+		_dataManager.jackpotPoint_3rd = 0;
+		UIManager.Instance.ClearJackpot();
 	}
 }

@@ -50,6 +50,7 @@ public class UIManagerForMainScene : MonoBehaviour
 		shop.RewardMultiEvent += MultiReward;
 		collectionScreen.InitData();
 		dailyMissionMgr.InitData(_dataManager.newDay);
+		_dataManager.newDay = false;
 		UpdateUnFinishedMissionShow();
 	}
 

@@ -20,6 +20,11 @@ public class gameManager : MonoBehaviour
 	/// </summary>
 	public GameObject labaPanel;
 
+	/// <summary>
+	/// The rating prompt, queued while the player has neither rated, refused, nor put it off today.
+	/// </summary>
+	public Vote vote;
+
 	void Awake()
 	{
 		inst = this;
@@ -32,6 +37,12 @@ public class gameManager : MonoBehaviour
 		_hero = (int)_dataManager.curChooseHero;
 		_bdm = new BaseDataManager();
 		_bdm.Init();
+	}
+
+	void Start()
+	{
+		if (_dataManager.pinglunFinished == 0 && _dataManager.pinglunRefused == 0 && _dataManager.dailyPinglunFinished == 0)
+			UIManagerForMainScene.Instance.AddWindowToShowList(vote);
 	}
 
 	/// <summary>

@@ -70,4 +70,19 @@ public class shopContor : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Gem page: buys one of the five gem tiers (BuyGem_dollar0_99 to BuyGem_dollar19_99); the
+	/// paid answer grants the tier's gems.
+	/// </summary>
+	public void OnBuyGemsClicked(IAPManager.IapType tier)
+	{
+		int gems = tierGems[tier - IAPManager.IapType.BuyGem_dollar0_99];
+		IAPManager.Instance.BuyIap(tier, () =>
+		{
+			SaveDataManager.Instance._dataManager.UpdateGemsNum(gems);
+			if (UpdateUIGem != null) UpdateUIGem(true);
+		});
+	}
+
+	static readonly int[] tierGems = { 60, 120, 300, 666, 1388 };
 }

@@ -35,6 +35,7 @@ public static class Program
 		}
 		// The server is always one on this machine: GAME_SERVER_URL, else the stand-in's default port.
 		WWWConnect.url = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://127.0.0.1:28080/";
+		Connect();
 		Scenes.Load(scene);
 		Player.Step();
 		Console.WriteLine("scene " + scene + " started; type help");
@@ -56,6 +57,18 @@ public static class Program
 				Console.WriteLine("error: " + (e is TargetInvocationException ? e.InnerException : e).Message);
 			}
 		}
+		// A phone tells the game it is closed.
+		Player.SendAll("OnApplicationQuit");
+	}
+
+	/// <summary>
+	/// What the game's first scene does on a phone before the start page: it makes the server link
+	/// and waits until the switches are in (the fetch ends also with no server).
+	/// </summary>
+	public static void Connect()
+	{
+		while (!NetManager.Instance.HasGetSwitch)
+			Player.Step();
 	}
 
 	static void Run(string[] w)
@@ -65,7 +78,7 @@ public static class Program
 			case "help": Console.WriteLine(Help); break;
 			case "call": Call(Find(w[1]), w[2], w[3], w.Skip(4).ToArray()); break;
 			case "toggle": Component<UIToggle>(w[1]).value = bool.Parse(w[2]); break;
-			case "swipe": Component<UICenterOnChild>(w[1]).CenterOn(Find(w[1]).transform.Find(w[2]) ?? throw new ArgumentException("no child " + w[2])); break;
+			case "swipe": Swipe(Component<UICenterOnChild>(w[1]), w[2]); break;
 			case "press": UIEventListener.Get(Find(w[1])).onPress?.Invoke(Find(w[1]), true); break;
 			case "release": UIEventListener.Get(Find(w[1])).onPress?.Invoke(Find(w[1]), false); break;
 			case "click": UIEventListener.Get(Find(w[1])).onClick?.Invoke(Find(w[1])); break;
@@ -106,8 +119,24 @@ public static class Program
 		return c;
 	}
 
+	/// <summary>
+	/// A player can only drag to a page that shows.
+	/// </summary>
+	static void Swipe(UICenterOnChild centre, string child)
+	{
+		Transform page = centre.transform.Find(child);
+		if (page == null || !page.gameObject.activeSelf)
+			throw new ArgumentException("no page " + child + " shows");
+		centre.CenterOn(page);
+	}
+
+	/// <summary>
+	/// Only the platform answers through unityPlatformMessageHandle.
+	/// </summary>
 	static void Call(GameObject go, string component, string method, string[] args)
 	{
+		if (component == nameof(unityPlatformMessageHandle))
+			throw new ArgumentException("only the platform calls " + component);
 		Component c = go.GetComponentsInChildren<Component>().FirstOrDefault(x => x.gameObject == go && x.GetType().Name == component);
 		if (c == null)
 			throw new ArgumentException(go.name + " has no " + component);

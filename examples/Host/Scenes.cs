@@ -216,10 +216,15 @@ public static class Scenes
 			item.itemType = (StartActivityType)i;
 			item.gameObject.AddComponent<UISprite>();
 			Fill(item);
-			Fill(item.gameObject.AddComponent<StartActiveEffectShow>());
+			StartActiveEffectShow effect = item.gameObject.AddComponent<StartActiveEffectShow>();
+			Fill(effect);
+			effect._Top.localPosition = new Vector3(0, 50, 0);
+			effect._Bottom.localPosition = new Vector3(0, -50, 0);
 			ui.startActivity.items[i] = item;
 		}
 		Fill(ui.startActivity);
+		// The red dot sits on the button that opens the panel.
+		ui.startActivity.trggeButtonNewMsg.transform.parent = t;
 		Fill(ui);
 
 		// ghh centres on its pages after the screen has subscribed: it comes last.
@@ -262,6 +267,8 @@ public static class Scenes
 	static void MainScene()
 	{
 		gameManager game = Go("gameManager").AddComponent<gameManager>();
+		Vote vote = Add<Vote>("Vote");
+		game.vote = vote;
 		Fill(game);
 		Go("logicManager").AddComponent<logicManager>();
 		UIManagerForMainScene ui = Go("UIManagerForMainScene").AddComponent<UIManagerForMainScene>();
@@ -296,7 +303,7 @@ public static class Scenes
 		Fill(teach);
 
 		NewMonster newMonster = Add<NewMonster>("NewMonster");
-		Vote vote = Add<Vote>("Vote");
+		Off(newMonster.monsters);
 		// The chosen hero's monsters: gameManager has not read the hero yet while the scene is built.
 		bool tomato = SaveDataManager.Instance == null || SaveDataManager.Instance._dataManager.curChooseHero == HeroType.Tomato;
 		for (int i = 0; i < 3; i++)

@@ -34,7 +34,7 @@ public class DataTests
 		Tabletbl_3rdsolt_item.Instance().Load(Dat("tbl_3rdsolt_item.dat"), true);
 		Tabletbl_3rdsolt.Instance().Load(Dat("tbl_3rdsolt.dat"), true);
 		var results = Tabletbl_3rdsolt.Instance().ListData();
-		Assert.Contains(results, r => r.m_prob == 0);
+		Assert.Contains(results, r => r.m_type == 2);
 		Assert.All(results, r => Assert.NotNull(Tabletbl_3rdsolt_item.Instance().FindItem(r.m_itemID)));
 
 		Tabletbl_CheatBook.Instance().Load(Dat("tbl_CheatBook.dat"), true);

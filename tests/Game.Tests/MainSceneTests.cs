@@ -12,6 +12,7 @@ public class MainSceneTests : TestGame
 	{
 		Load("main");
 		Data.curChooseHero = hero;
+		Data.pinglunRefused = 1;
 		Data.newDay = false;
 		Data.dailyMissionIDs = "012";
 		Data.dailyMissionNeedNum = "000";
@@ -230,5 +231,43 @@ public class MainSceneTests : TestGame
 		viewport.bottomRight.position = new Vector3(640, 360, 0);
 		Player.Step();
 		Assert.Equal(new Rect(0, 0.5f, 0.5f, 0.5f), Get<Camera>("viewport").rect);
+	}
+
+	[Fact]
+	public void DailyMissionsAreDrawnOnceADay()
+	{
+		Load("main");
+		Data.pinglunRefused = 1;
+		Player.Step();
+		var drawn = (Data.dailyMissionIDs, Data.dailyMissionNeedNum);
+		Data.dailyMissionCurrIdx = 1;
+		Load("main");
+		Player.Step();
+		Assert.Equal((drawn.Item1, drawn.Item2, 1), (Data.dailyMissionIDs, Data.dailyMissionNeedNum, Data.dailyMissionCurrIdx));
+		Assert.Equal(3, Data.dailyMissionNeedNum.Length);
+	}
+
+	[Fact]
+	public void RatingPromptShowsUntilRatedOrPutOffForTheDay()
+	{
+		Load("main");
+		Run(0.1f);
+		Assert.True(Find("Vote").activeSelf);
+		Get<Vote>("Vote").OnLaterBtnClicked();
+		Data.SaveAllData();
+		Restart("main");
+		Run(0.1f);
+		Assert.False(Find("Vote").activeSelf);
+
+		PlayerPrefs.SetString("lastDay", DateTime.Now.AddDays(-1).ToString("yyyyMMdd"));
+		Restart("main");
+		Run(0.1f);
+		Assert.True(Find("Vote").activeSelf);
+		long gems = Data.gems;
+		Get<Vote>("Vote").OnAcceptBtnClicked();
+		Assert.Equal(gems + 20, Data.gems);
+		Load("main");
+		Run(0.1f);
+		Assert.False(Find("Vote").activeSelf);
 	}
 }

@@ -83,6 +83,19 @@ public class PurchaseTests : TestGame
 	}
 
 	[Fact]
+	public void GemPageTierGrantsItsGemsOnlyWhenPaid()
+	{
+		Load("slots");
+		Player.Step();
+		UIManager.Instance.OnAddGemButtonClicked();
+		Buys(() => UIManager.Instance.shop.OnBuyGemsClicked(IAPManager.IapType.BuyGem_dollar4_99), 0, 0, 0, 0);
+		Assert.Equal("فشلت، حاول مرة أخري", EasyTip);
+		PlatformInterface.getInstance().answerPaidForTest = true;
+		Buys(() => UIManager.Instance.shop.OnBuyGemsClicked(IAPManager.IapType.BuyGem_dollar4_99), 0, 300, 0, 0);
+		Assert.Equal(Data.gems.ToString(), Shows("UIManager/gems"));
+	}
+
+	[Fact]
 	public void SecondPurchaseWhileOneWaitsIsIgnored()
 	{
 		Serve();

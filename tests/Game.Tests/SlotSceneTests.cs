@@ -205,7 +205,7 @@ public class SlotSceneTests : TestGame
 	}
 
 	[Fact]
-	public void CheatBookRowComesFirstAndTheDrawSkipsZeroWeights()
+	public void CheatBookRowComesFirstAndTheDrawReachesEveryRow()
 	{
 		Load("slots");
 		Assert.Equal(1, SlotManager.DrawResult(1).m_id);
@@ -213,6 +213,78 @@ public class SlotSceneTests : TestGame
 		HashSet<int> drawn = new HashSet<int>();
 		for (int i = 0; i < 3000; i++)
 			drawn.Add(SlotManager.DrawResult(2).m_id);
-		Assert.Equal(Enumerable.Range(0, 8), drawn.OrderBy(id => id));
+		Assert.Equal(Enumerable.Range(0, 9), drawn.OrderBy(id => id));
+	}
+
+	[Fact]
+	public void StopAutoEndsAfterTheSpinUnderWayAndStopEndsTheSpinAtOnce()
+	{
+		Load("slots");
+		Data.coins = 1000;
+		Player.Step();
+		GameObject auto50 = Find("UIManager/autoList/auto50");
+		UIEventListener.Get(auto50).onClick(auto50);
+		Run(1f);
+		UIEventListener.Get(UI.stopBtn_auto).onClick(UI.stopBtn_auto);
+		Run(6f);
+		Assert.Equal((1, 10, 1005L), (Data.slotPlayCount, Data.exp[Hero], Data.coins));
+		Assert.True(UI.spinStart.activeSelf && !UI.stopBtn_auto.activeSelf);
+
+		UI.onSpinButtonClicked();
+		UIEventListener.Get(UI.stopBtn).onClick(UI.stopBtn);
+		Player.Step();
+		Assert.Equal((SlotState.Free, 20), (SlotManager.currentState, Data.exp[Hero]));
+		Assert.True(UI.spinStart.activeSelf && !UI.stopBtn.activeSelf);
+	}
+
+	[Fact]
+	public void PaidSpinsFillThePoolAndTheThirtiethJackpotPointWinsIt()
+	{
+		Load("slots");
+		List<TableItemtbl_CheatBook> cheats = Tabletbl_CheatBook.Instance().ListData();
+		cheats.Add(new TableItemtbl_CheatBook { m_playCount = 1001, m_resultId = 0 });
+		cheats.Add(new TableItemtbl_CheatBook { m_playCount = 1002, m_resultId = 8 });
+		Data.coins = 1000;
+		Data.freeLaba = 1;
+		Data.poolCoins[Hero] = 500;
+		Data.jackpotPoint_3rd = 29;
+		Data.slotPlayCount = 1000;
+		Player.Step();
+		try
+		{
+			UI.onSpinButtonClicked();
+			Run(2.1f);
+			Assert.Equal((500, 29), (Data.poolCoins[Hero], Data.jackpotPoint_3rd));
+			UI.onSpinButtonClicked();
+			Assert.Equal("510", Shows("UIManager/poolCoins"));
+			Run(2.1f);
+			Assert.Equal((100, 0), (Data.poolCoins[Hero], Data.jackpotPoint_3rd));
+			Assert.Equal(("100", "0"), (Shows("UIManager/poolCoins"), Shows("UIManager/jackpotcurr")));
+			Assert.Contains("getPoint", UI.jackpotChartor.triggers);
+			Run(4f);
+			Assert.Equal(1000 - 10 + 510, Data.coins);
+		}
+		finally
+		{
+			cheats.RemoveRange(cheats.Count - 2, 2);
+		}
+	}
+
+	[Fact]
+	public void SpinsAreSavedOnPauseAndOnQuit()
+	{
+		Load("slots");
+		Data.coins = 1000;
+		Player.Step();
+		foreach (object[] message in new[] { new object[] { "OnApplicationPause", true }, new object[] { "OnApplicationQuit" } })
+		{
+			UI.onSpinButtonClicked();
+			Run(6f);
+			var had = (Data.coins, Data.slotPlayCount, Data.exp[Hero]);
+			Player.SendAll((string)message[0], message.Skip(1).ToArray());
+			Restart("slots");
+			Player.Step();
+			Assert.Equal(had, (Data.coins, Data.slotPlayCount, Data.exp[Hero]));
+		}
 	}
 }

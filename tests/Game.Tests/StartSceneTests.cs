@@ -82,6 +82,17 @@ public class StartSceneTests : TestGame
 	}
 
 	[Fact]
+	public void LaunchPackFromTheSwitchFetchedBeforeTheStartPageLeadsToTheActivityPanel()
+	{
+		Serve(NetSevSwitchType.PopGift);
+		Program.Connect();
+		Open();
+		Assert.True(Ui.libao_1RMB.activeSelf);
+		Ui.libao_1RMB.SetActive(false);
+		Assert.True(On("startActivity"));
+	}
+
+	[Fact]
 	public void DailySignMarksTheDayGrantsTheRewardOnce()
 	{
 		Open();
@@ -112,14 +123,14 @@ public class StartSceneTests : TestGame
 		Assert.Equal(("loading", "slots"), (Player.requestedScene, Data.gotoSceneName));
 		// The gift pack's badge is still up when the panel checks.
 		Ui.startActivity.gameObject.SetActive(false);
-		Assert.True(On("startActivity/trggeButtonNewMsg") && On("slideGuide"));
+		Assert.True(On("trggeButtonNewMsg") && On("slideGuide"));
 		Run(1.1f);
 		Ui.slideGuide.OnClicked();
 		Player.Step();
 		Assert.True(Ui.slideGuide == null && PlayerPrefs.GetInt("TeachView_SlideToStage", 0) == 1);
 		Ui.ShowStartActivity();
 		Ui.startActivity.gameObject.SetActive(false);
-		Assert.False(On("startActivity/trggeButtonNewMsg"));
+		Assert.False(On("trggeButtonNewMsg"));
 	}
 
 	[Fact]

@@ -11,6 +11,7 @@ public class TutorialMissionTests : TestGame
 	static void Play(string ids = null, int idx = 0)
 	{
 		Load("main");
+		Data.pinglunRefused = 1;
 		if (ids != null)
 		{
 			Data.newDay = false;
@@ -190,6 +191,7 @@ public class TutorialMissionTests : TestGame
 		Data.suitData = "0:2/5:1";
 		Data.spawnedMonsters = "1001,1003";
 		PlayerPrefs.SetInt("TeachGuide_Suit_mix", 1);
+		Data.pinglunRefused = 1;
 		Player.Step();
 		CollectionSuitManager suits = Get<CollectionSuitManager>("UIManagerForMainScene/collectionScreen/collectionSuitManager");
 		Assert.True(suits.suitSprites[0].enabled && suits.suitSprites[5].enabled && !suits.suitSprites[1].enabled);
