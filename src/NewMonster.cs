@@ -99,6 +99,8 @@ public class NewMonster : OrderlyWindow
         tween.PlayForward();
 
         beginTime = Time.realtimeSinceStartup;
+        UIManagerForMainScene.Instance.onMaskClickedCall -= this.OnClicked;
+        canHide = false;
     }
 
     void Close()

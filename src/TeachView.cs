@@ -67,6 +67,7 @@ public class TeachView : OrderlyWindow
 
         gameObject.SetActive(true);
         beginTime = Time.realtimeSinceStartup;
+        canHide = false;
 
         if (BeginEvent != null)
         {

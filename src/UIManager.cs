@@ -523,8 +523,9 @@ public class UIManager : MonoBehaviour
         // stTableItem now holds the first level not reached, so this is the exp span of the
         // current level, e.g. 500 - 300 = 200.
         int lvlTerm = stTableItem.m_levelupterm - newStTableItem.m_levelupterm;
-        // Exp earned inside the current level, e.g. 360 - 300 = 60, which gives a fill of 0.3.
-        int currTerm = _dataManager.exp[_hero] - newStTableItem.m_levelupterm;
+        // Exp earned inside the current level, e.g. 360 - 300 = 60, which gives a fill of 0.3; at
+        // the level-99 cap the bar stops full.
+        int currTerm = Mathf.Min(_dataManager.exp[_hero] - newStTableItem.m_levelupterm, lvlTerm);
 
         int currLevelTotal = newLvl - currLvl;
         UpdataLvlProgress(currLevelTotal, currTerm, lvlTerm);
@@ -841,7 +842,7 @@ public class UIManager : MonoBehaviour
     /// </summary>
     private IEnumerator ShowOrderlyWindow()
     {
-        if (currShowOrderlyWnd != null && currShowNormalWnd != null)
+        if (currShowOrderlyWnd != null || currShowNormalWnd != null)
         {
             yield return null;
         }
@@ -871,7 +872,7 @@ public class UIManager : MonoBehaviour
                 yield return new WaitForSeconds(0.05f);
                 // Guards against showing twice: if another call changed the current window during
                 // the wait, this one does nothing.
-                if (currShowOrderlyWnd != windowList[0].gameObject)//规避重复show 加个验证
+                if (windowList.Count == 0 || currShowOrderlyWnd != windowList[0].gameObject)//规避重复show 加个验证
                 {
                     yield return null;
                 }

@@ -192,7 +192,7 @@ public class UIManagerForMainScene : MonoBehaviour
 	/// </summary>
 	IEnumerator ShowOrderlyWindow()
 	{
-		if (currShowOrderlyWnd != null && currShowNormalWnd != null)
+		if (currShowOrderlyWnd != null || currShowNormalWnd != null)
 			yield break;
 		if (windowList.Count == 0)
 		{

@@ -541,15 +541,16 @@ public class UIManagerForStartScene : MonoBehaviour
 
     private IEnumerator UnLockStage(float delay)
     {
+        // The page is taken before the delay, so swiping during that second still unlocks the
+        // page that was tapped.
+        int page = stagePageIdx;
         yield return new WaitForSeconds(delay);
 
-        // stagePageIdx is read after the delay, so swiping during that second would unlock
-        // whichever page is centered by then.
-        canUnlocks[stagePageIdx].SetActive(false);
-        stagesLocked[stagePageIdx].SetActive(false);
-        stagesNormal[stagePageIdx].SetActive(true);
+        canUnlocks[page].SetActive(false);
+        stagesLocked[page].SetActive(false);
+        stagesNormal[page].SetActive(true);
 
-        _datamanager.stageLockInfos[stagePageIdx] = 1;
+        _datamanager.stageLockInfos[page] = 1;
         _datamanager.SaveStageLockData();
 
         GrayUIController.Instance.ChangeUISpriteToGray(
@@ -652,8 +653,11 @@ public class UIManagerForStartScene : MonoBehaviour
 
                 GrayUIController.Instance.ChangeUISpriteToGray(startBtn.GetComponent<UISprite>(), true, false);
                 // A locked but affordable stage unlocks automatically. OnLockMaskClick acts on
-                // stagePageIdx, not on the stage being set here.
+                // stagePageIdx, so it points at the stage being set here for the call.
+                int page = stagePageIdx;
+                stagePageIdx = _stage;
                 OnLockMaskClick();
+                stagePageIdx = page;
             }
             else
             {
@@ -727,11 +731,7 @@ public class UIManagerForStartScene : MonoBehaviour
     {
         TableItemtbl_sign item = Tabletbl_sign.Instance().FindItem(totalDay);
 
-        DataManager dm = SaveDataManager.Instance._dataManager;
-        // The total-sign reward is added to coins here, and the same type and count are also
-        // handed to MultiReward.
-        dm.coins += item.m_totalcount;
-
+        // The reward popup grants the total-sign reward by its type.
         List<RewardInfo> list = new List<RewardInfo>();
         RewardInfo reward = new RewardInfo();
         reward.type = item.m_totalresulttype;

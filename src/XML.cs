@@ -5,6 +5,7 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Xml;
 using System.Text;
+using System.Globalization;
 
 
 /// <summary>
@@ -32,11 +33,13 @@ public class XML : MonoBehaviour {
             // elements in document order and ignores their names.
             XmlElement xmlNode1 = xml.CreateElement("coin" + i);
             xmlNode1.SetAttribute("type", coinData[i]._type.ToString());
-            // Vector3.ToString gives text like "(1.0, 2.0, 3.0)", which stringToVector3 parses
-            // back; it rounds to one decimal, so saved positions lose precision.
-            xmlNode1.SetAttribute("position", coinData[i]._position.ToString());
-            xmlNode1.SetAttribute("rotation", coinData[i]._rotation.ToString());
-            xmlNode1.SetAttribute("scale", coinData[i]._scale.ToString());
+            // Text like "(1.25, 2, 3)", which stringToVector3 parses back: every digit a float
+            // needs, with '.' decimals on any locale.
+            Vector3 p = coinData[i]._position, s = coinData[i]._scale;
+            Quaternion r = coinData[i]._rotation;
+            xmlNode1.SetAttribute("position", string.Format(CultureInfo.InvariantCulture, "({0:G9}, {1:G9}, {2:G9})", p.x, p.y, p.z));
+            xmlNode1.SetAttribute("rotation", string.Format(CultureInfo.InvariantCulture, "({0:G9}, {1:G9}, {2:G9}, {3:G9})", r.x, r.y, r.z, r.w));
+            xmlNode1.SetAttribute("scale", string.Format(CultureInfo.InvariantCulture, "({0:G9}, {1:G9}, {2:G9})", s.x, s.y, s.z));
             xmlNode.AppendChild(xmlNode1);
         }
         xml.AppendChild(xmlNode);
@@ -173,10 +176,9 @@ public class XML : MonoBehaviour {
     {
         Vector3 FinalPosition;//声明一个需要返回的Vector3值
         // Splitting "(1.0, 2.0, 3.0)" gives "", "1.0", " 2.0", " 3.0", "", so the values sit at
-        // indexes 1 to 3; float.Parse follows the current culture, so a comma-decimal locale
-        // breaks this.
+        // indexes 1 to 3, read with '.' decimals on any locale.
         string[] tempstring = position.Split(new char[7] { '(', ')', ',', '"', '"', '(', ')' });//创建一个字符串数组存储分割出来的信息
-        FinalPosition = new Vector3(float.Parse(tempstring[1]), float.Parse(tempstring[2]), float.Parse(tempstring[3]));//对字符串分割出来的X,Y,Z进行处理，因为前面有一个空项，所以是从1开始
+        FinalPosition = new Vector3(float.Parse(tempstring[1], CultureInfo.InvariantCulture), float.Parse(tempstring[2], CultureInfo.InvariantCulture), float.Parse(tempstring[3], CultureInfo.InvariantCulture));//对字符串分割出来的X,Y,Z进行处理，因为前面有一个空项，所以是从1开始
         return FinalPosition; //返回的是一个新的值
     }
     static Quaternion stringToQuaternion(string rotaton)
@@ -184,7 +186,7 @@ public class XML : MonoBehaviour {
         Quaternion FinalPosition;//声明一个需要返回的Quaternion值
         string[] tempstring = rotaton.Split(new char[7] { '(', ')', ',', '"', '"', '(', ')' });//创建一个字符串数组存储分割出来的旋转信息
         // Same layout with four parts; indexes 1 to 4 hold x, y, z and w.
-        FinalPosition = new Quaternion(float.Parse(tempstring[1]), float.Parse(tempstring[2]), float.Parse(tempstring[3]), float.Parse(tempstring[4]));//对字符串分割出来的X,Y,Z,W进行处理，因为前面有一个空项，所以是从1开始
+        FinalPosition = new Quaternion(float.Parse(tempstring[1], CultureInfo.InvariantCulture), float.Parse(tempstring[2], CultureInfo.InvariantCulture), float.Parse(tempstring[3], CultureInfo.InvariantCulture), float.Parse(tempstring[4], CultureInfo.InvariantCulture));//对字符串分割出来的X,Y,Z,W进行处理，因为前面有一个空项，所以是从1开始
         return FinalPosition; //返回的是一个新的值
     }
     static string convertMonsterType_name(string type_name)

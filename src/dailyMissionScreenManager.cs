@@ -56,6 +56,7 @@ public class dailyMissionScreenManager :MonoBehaviour
 		
 		// 存储任务ID
 		string strMissionID = string.Empty;
+		gameManager.Instance._dataManager.dailyMissionNeedNum = string.Empty;
 		// IDs are joined as digits, so each must be a single digit for LoadData to read them back;
 		// ids 4, 7, 2 store "472".
 		for(int i=0;i<dailyMissionList.Count;i++)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -56,16 +57,20 @@ public class DataTests
 	}
 
 	[Fact]
-	public void XmlSaveThenLoadGivesEqualLists()
+	public void XmlSaveThenLoadGivesEqualListsOnACommaDecimalLocale()
 	{
 		string old = Application.persistentDataPath;
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		CultureInfo.CurrentCulture = comma;
 		Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
 		try
 		{
 			var coins = new List<SaveManager.ItemSaveInfo>
 			{
-				new SaveManager.ItemSaveInfo(EItemSpVaule.Coin, new Vector3(1.5f, 2f, 0.5f), new Quaternion(0f, 0.5f, 0f, 1f), Vector3.one),
-				new SaveManager.ItemSaveInfo(EItemSpVaule.Chest4, new Vector3(-3f, 0.2f, 4f), Quaternion.identity, new Vector3(2f, 2f, 2f))
+				new SaveManager.ItemSaveInfo(EItemSpVaule.Coin, new Vector3(1.25f, 2f, 0.5f), new Quaternion(0f, 0.5f, 0f, 1f), Vector3.one),
+				new SaveManager.ItemSaveInfo(EItemSpVaule.Chest4, new Vector3(-3f, 0.2f, 4.375f), Quaternion.identity, new Vector3(2f, 2f, 2f))
 			};
 			XML.saveCoinData("coins", coins);
 			Assert.Equal(coins.Select(c => (c._type, c._position, c._rotation, c._scale)),
@@ -90,6 +95,7 @@ public class DataTests
 		finally
 		{
 			Application.persistentDataPath = old;
+			CultureInfo.CurrentCulture = culture;
 		}
 	}
 

@@ -201,6 +201,10 @@ public class MainSceneTests : TestGame
 		Run(0.1f);
 		Assert.True(b.gameObject.activeSelf);
 		Assert.True(UI.HasOrderlyWindowToShow());
+		UI.ShowCoinShop();
+		UI.shop.gameObject.SetActive(false);
+		Run(0.1f);
+		Assert.False(EasyTouch.GetEnabled());
 		Assert.Equal("", ran);
 		b.gameObject.SetActive(false);
 		Run(0.1f);
@@ -244,6 +248,10 @@ public class MainSceneTests : TestGame
 		Load("main");
 		Player.Step();
 		Assert.Equal((drawn.Item1, drawn.Item2, 1), (Data.dailyMissionIDs, Data.dailyMissionNeedNum, Data.dailyMissionCurrIdx));
+		Assert.Equal(3, Data.dailyMissionNeedNum.Length);
+		Data.newDay = true;
+		Load("main");
+		Player.Step();
 		Assert.Equal(3, Data.dailyMissionNeedNum.Length);
 	}
 

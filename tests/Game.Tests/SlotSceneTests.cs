@@ -196,9 +196,11 @@ public class SlotSceneTests : TestGame
 
 		Data.level[Hero] = 98;
 		Data.exp[Hero] = 475300;
-		Assert.Equal(4950, UI.UpdateExp(20000));
+		Assert.Equal(4950, UI.UpdateExp(120000));
 		Run(6f);
 		Assert.Equal(99, Data.level[Hero]);
+		Assert.InRange(UI.lvlProgress.value, 0.99f, 1.01f);
+		Assert.False(UI.IsInvoking("DynamicUpdataProgress"));
 		Assert.Equal(0, UI.UpdateExp(100000));
 		Run(3f);
 		Assert.Equal(99, Data.level[Hero]);

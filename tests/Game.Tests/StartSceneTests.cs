@@ -224,7 +224,7 @@ public class StartSceneTests : TestGame
 		Open(() => (Data.signedConuter, Data.dailySigned) = (10, 1));
 		Assert.True(Num("sign/numTarget") == "7" && !Grey("sign/totalSignBtn"));
 		Ui.sign.OnTotalSignedRewardButtonClicked();
-		Assert.True(Data.totalSignedReward == 7 && Data.coins >= 600 && Grey("sign/totalSignBtn"));
+		Assert.True(Data.totalSignedReward == 7 && Data.coins == 600 && Grey("sign/totalSignBtn"));
 		Assert.Equal(("15", 0.375f), (Num("sign/numTarget"), Ui.sign.totalSignedProgress.value));
 		long coins = Data.coins;
 		Ui.sign.OnTotalSignedRewardButtonClicked();
