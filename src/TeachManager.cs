@@ -150,10 +150,9 @@ public class TeachManager : MonoBehaviour
         }
         else if (tv.type == TeachType_View.KillMon_LaBa)
         {
-            int sv = gameManager.Instance.openLABA();
-            // -2 appears to be a special result, and the daily count is not updated when it is
-            // returned.
-            if (sv != -2)
+            int result = gameManager.Instance.openLABA();
+            // -2 means the slot panel was not opened, so the day's count stays as it is.
+            if (result != -2)
                 gameManager.Instance._dataManager.UpdateTodayLaBaNum();
         }
         else if (tv.type == TeachType_View.SwitchScene)
@@ -297,9 +296,9 @@ public class TeachManager : MonoBehaviour
         return PlayerPrefs.GetInt("TeachGuide_" + tg.type, 0) == 1;
     }
 
-    void SetGuideTeachFinished(TeachGuide tv)
+    void SetGuideTeachFinished(TeachGuide tg)
     {
-        PlayerPrefs.SetInt("TeachGuide_" + tv.type, 1);
+        PlayerPrefs.SetInt("TeachGuide_" + tg.type, 1);
     }
 
     /// <summary>
