@@ -3,5 +3,5 @@ using LitJson;
 
 public class BeatDataRequest : CommBean
 {
-	public  int command=200;
+	public  int command=ProtocolDefine.P200_BeatData;
 }

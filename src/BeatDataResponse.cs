@@ -2,5 +2,5 @@ using LitJson;
 
 public class BeatDataResponse : CommBean
 {
-	public  int command=200;
+	public  int command=ProtocolDefine.P200_BeatData;
 }

@@ -20,7 +20,7 @@ public class CollectionMonsterManager : MonoBehaviour
 
 	public void SetMonsterVisiable(MonsterType type, bool visible)
 	{
-		int index = (int)type < 1101 ? (int)type - 1001 : (int)type - 1101 + 11;
+		int index = type < MonsterType.Onion1 ? type - MonsterType.Tomato1 : type - MonsterType.Onion1 + 11;
 		if (index >= 0 && index < monsters.Length)
 			monsters[index].SetActive(visible);
 	}

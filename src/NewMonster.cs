@@ -71,15 +71,15 @@ public class NewMonster : OrderlyWindow
             lastShow.SetActive(false);
         }
         int index = -1;
-        if (gameManager.Instance._hero == 0)
+        if (gameManager.Instance._hero == (int)HeroId.TOMATO)
         {
             // Hero 0 maps types from 1001 to index 0; other heroes map 1101 to 11, e.g. type 1103
             // gives index 13.
-            index = (int)currMonster.type - 1001;
+            index = currMonster.type - MonsterType.Tomato1;
         }
         else
         {
-            index = (int)currMonster.type - 1101 + 11;
+            index = currMonster.type - MonsterType.Onion1 + 11;
         }
         monsters[index].SetActive(true);
         lastShow = monsters[index];

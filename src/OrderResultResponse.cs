@@ -1,5 +1,5 @@
 public class OrderResultResponse : CommBean
 {
-	public  int command=101;
+	public  int command=ProtocolDefine.P101_OrderResult;
 	
 }

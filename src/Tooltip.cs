@@ -80,7 +80,7 @@ public class Tooltip : MonoBehaviour {
 				break;
 			case TooltipType.Gift4FstNoCoin:
 				button_get.SetActive(true);
-			if(gameManager.Instance._hero == 0){
+			if(gameManager.Instance._hero == (int)HeroId.TOMATO){
 				tomatoIcon.SetActive(true);				
 			}else{
 				tomatoIcon.SetActive(false);					

@@ -139,8 +139,7 @@ public class UIManager : MonoBehaviour
 
             
             CommonMethods.DspNumNGUI(_dataManager.jackpotPoint_3rd, jackpotcurr, true, NumAlignType.Right, 14f);
-            // The jackpot target shown is fixed at 30 rather than read from data.
-            CommonMethods.DspNumNGUI(30, jackpotTarget, true, NumAlignType.Left, 14f);
+            CommonMethods.DspNumNGUI(SlotManager.JackpotTarget, jackpotTarget, true, NumAlignType.Left, 14f);
 
             UpdateLevel();
 

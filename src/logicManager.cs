@@ -45,7 +45,7 @@ public class logicManager : MonoBehaviour
 			return;
 		}
 		dm.gift4FstNoCoin[hero] = 1;
-		if (hero == 0)
+		if (hero == (int)HeroId.TOMATO)
 		{
 			dm.UpdateGemsNum(7);
 			UIManagerForMainScene.Instance.updateGemNumShow(true);

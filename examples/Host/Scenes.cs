@@ -309,7 +309,7 @@ public static class Scenes
 		for (int i = 0; i < 3; i++)
 		{
 			monster m = Go("monster" + (i + 1)).AddComponent<monster>();
-			m.type = (MonsterType)(tomato ? 1001 + i : 1101 + i);
+			m.type = (tomato ? MonsterType.Tomato1 : MonsterType.Onion1) + i;
 			m.data = new MonsterData { name = "monster " + m.type, des = "what " + m.type + " does" };
 		}
 
