@@ -38,7 +38,7 @@ public class Sign : MonoBehaviour
 		int signedConuter = SaveDataManager.Instance._dataManager.signedConuter;
 		for(int i = 0; i < 30; i++)
 		{
-			GameObject singleDay = Instantiate(singleSign) as GameObject;
+			GameObject singleDay = Instantiate(singleSign);
 			SingleSign singleDayScript = singleDay.GetComponent<SingleSign>();
             singleDayScript.SetData(i + 1, data[i].m_count, data[i].m_icon);
 			singleDay.transform.parent = singleSign.transform.parent;

@@ -30,7 +30,7 @@ public class StartHelp : MonoBehaviour {
     {
         // Page objects must end in a digit from 1 to 9: a name ending "3" gives index 2. Any other
         // ending makes int.Parse throw.
-        string curPageName = grid.centeredObject.gameObject.name.ToString();
+        string curPageName = grid.centeredObject.name;
         var idx = int.Parse(curPageName.Substring(curPageName.Length - 1, 1)) - 1;
         if (currPageIdx != idx)
         {

@@ -324,7 +324,7 @@ public class UIManager : MonoBehaviour
 
     public void UpdateFreeSpinShow()
     {
-        CommonMethods.DspNumNGUI((int)_dataManager.freeLaba, numFreeCount, true, NumAlignType.Center, 14f);
+        CommonMethods.DspNumNGUI(_dataManager.freeLaba, numFreeCount, true, NumAlignType.Center, 14f);
     }
 
     /// <summary>
@@ -461,7 +461,7 @@ public class UIManager : MonoBehaviour
     public void UpdateJackpot(float addCoins)
     {
         _dataManager.poolCoins[_hero] += (int)addCoins;
-        CommonMethods.DspNumNGUI((int)_dataManager.poolCoins[_hero], poolCoins, true, NumAlignType.Left);
+        CommonMethods.DspNumNGUI(_dataManager.poolCoins[_hero], poolCoins, true, NumAlignType.Left);
     }
 
     /// <summary>
@@ -534,7 +534,7 @@ public class UIManager : MonoBehaviour
 
     public void UpdateJackpotPoint(int pointNum)
     {
-        CommonMethods.DspNumNGUI((int)pointNum, jackpotcurr, true, NumAlignType.Right, 14f);
+        CommonMethods.DspNumNGUI(pointNum, jackpotcurr, true, NumAlignType.Right, 14f);
     }
 
     public void ClearJackpot()

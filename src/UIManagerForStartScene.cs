@@ -111,9 +111,9 @@ public class UIManagerForStartScene : MonoBehaviour
 
 
         //地宫shuju
-        CommonMethods.DspNumNGUI((int)_datamanager.poolCoins[0], poolcoins0, false, NumAlignType.Center, 18);
-        CommonMethods.DspNumNGUI((int)_datamanager.poolCoins[1], poolcoins1, false, NumAlignType.Center, 18);
-        CommonMethods.DspNumNGUI((int)_datamanager.poolCoins[2], poolcoins2, false, NumAlignType.Center, 18);
+        CommonMethods.DspNumNGUI(_datamanager.poolCoins[0], poolcoins0, false, NumAlignType.Center, 18);
+        CommonMethods.DspNumNGUI(_datamanager.poolCoins[1], poolcoins1, false, NumAlignType.Center, 18);
+        CommonMethods.DspNumNGUI(_datamanager.poolCoins[2], poolcoins2, false, NumAlignType.Center, 18);
         CommonMethods.DspNumNGUI(_datamanager.level[0], numLv_hero0, false, NumAlignType.Center, 18);
         CommonMethods.DspNumNGUI(_datamanager.level[1], numLv_hero1, false, NumAlignType.Center, 18);
         CommonMethods.DspNumNGUI(_datamanager.level[2], numLv_hero2, false, NumAlignType.Center, 18);
@@ -397,7 +397,7 @@ public class UIManagerForStartScene : MonoBehaviour
                 // This counts whole elapsed refill intervals since lastCoinTick. For example, 300
                 // s elapsed with a 60 s interval gives 5 intervals, which is 5 × coinRecoverNum
                 // coins, clamped to the shortfall num.
-                int addNum = (int)(tempSec / (float)_datamanager.coinRecoverTimer);
+                int addNum = (int)(tempSec / _datamanager.coinRecoverTimer);
                 int addCoin = addNum * _datamanager.coinRecoverNum > num ? num : addNum * _datamanager.coinRecoverNum;
                 _datamanager.coins += addCoin;
             }
@@ -424,7 +424,7 @@ public class UIManagerForStartScene : MonoBehaviour
     private void onDragFinished(GameObject obj)
     {
        
-        string name = ghh.GetComponent<UICenterOnChild>().centeredObject.gameObject.name.ToString();
+        string name = ghh.GetComponent<UICenterOnChild>().centeredObject.name;
 
         // The page index comes from the last character of the centered child's name, which must
         // end in a digit 1 to 3. For example, "stage2" gives index 1. Any other name makes
@@ -745,7 +745,7 @@ public class UIManagerForStartScene : MonoBehaviour
         // The effect camera is turned off while the reward popup is up. This method does not turn
         // it back on.
         effectCamera.SetActive(false);
-        GameObject missionMulti = (GameObject)Instantiate(rewardMultiPrefab);
+        GameObject missionMulti = Instantiate(rewardMultiPrefab);
         RewardMulti multi = missionMulti.GetComponent<RewardMulti>();
         missionMulti.transform.parent = transform;
         missionMulti.transform.localPosition = Vector3.zero;

@@ -78,7 +78,7 @@ public class XML : MonoBehaviour {
         {
             XmlElement xmlNode1 = xml.CreateElement("monster" + i);
             xmlNode1.SetAttribute("type", monsterData[i]._type.ToString());
-            xmlNode1.SetAttribute("parentName", monsterData[i]._parentName.ToString());
+            xmlNode1.SetAttribute("parentName", monsterData[i]._parentName);
             xmlNode.AppendChild(xmlNode1);
         }
         xml.AppendChild(xmlNode);
